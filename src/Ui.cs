@@ -493,6 +493,9 @@ public class Ui : MonoBehaviour
             case 3:
                 event_3();
                 break;
+            case 4:
+                event_4();
+                break;
             case 5:
                 event_5();
                 break;

@@ -173,18 +173,18 @@ public class commond : MonoBehaviour {
             case "龙威":
                 if ((float)m_blood / (float)m_re_b < 0.5f) {
                     m_act *= 2;
-                    m_act *= 2;
+                    m_def *= 2;
                     transform.Find("nature/act").GetComponent<Text>().text = m_act.ToString();
-                    transform.Find("nature/def").GetComponent<Text>().text = m_act.ToString();
+                    transform.Find("nature/def").GetComponent<Text>().text = m_def.ToString();
                 }
                 break;
 
             case "王权":
                 if (m_pow >= 50) {
                     m_act *= 2;
-                    m_act *= 2;
+                    m_def *= 2;
                     transform.Find("nature/act").GetComponent<Text>().text = m_act.ToString();
-                    transform.Find("nature/def").GetComponent<Text>().text = m_act.ToString();  
+                    transform.Find("nature/def").GetComponent<Text>().text = m_def.ToString();  
                 }
                 break;
 
