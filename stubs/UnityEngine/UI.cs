@@ -50,7 +50,8 @@ namespace UnityEngine
 namespace UnityEngine.Events
 {
     /// <summary>The handlers named in a prefab or scene: "Type.method argument", each run on the
-    /// nearest object, this one or above, that holds a component of that type.</summary>
+    /// nearest component of that type, under this object or above it; or "name.method argument",
+    /// run on the GameObject of that name, this one or above.</summary>
     public class UnityEvent
     {
         internal List<string> calls = new List<string>();
@@ -62,9 +63,10 @@ namespace UnityEngine.Events
             {
                 string[] parts = call.Split(' ', 2);
                 string[] handler = parts[0].Split('.');
-                MonoBehaviour target = null;
+                object target = null;
                 for (Transform t = owner.transform; target == null && t != null; t = t.parent)
-                    target = t.All().SelectMany(c => c.gameObject.components).OfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == handler[0]);
+                    target = (object)t.All().SelectMany(c => c.gameObject.components).OfType<MonoBehaviour>().FirstOrDefault(c => c.GetType().Name == handler[0])
+                        ?? (t.name == handler[0] ? t.gameObject : null);
                 var method = target.GetType().GetMethod(handler[1]);
                 var p = method.GetParameters();
                 method.Invoke(target, p.Length == 0 ? null : new[] { Convert.ChangeType(parts[1], p[0].ParameterType) });
