@@ -4,9 +4,10 @@
 //
 // The plain format, one object a line: its path under the root ("." for the root itself; in a
 // scene, the first name is a root), a "!" after the path if it starts inactive, then two spaces
-// or more and its components. "Button(Type.method arg; ...)" names its click handlers, "Animator(event 1.5 event)"
-// its animation events, and a "!" after a component's name starts it disabled (a button: not
-// interactable). Lines starting with "#" are comments.
+// or more and its components. "Button(Type.method arg; ...)" names its click handlers,
+// "Animator(event 1.5 event)" its animation events, "Image(0)" its fill, and a "!" after a
+// component's name starts it disabled (a button: not interactable). Lines starting with "#" are
+// comments.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -148,6 +149,8 @@ namespace UnityEngine
                         c.enabled = true;
                         button.onClick.calls = args.Split(';').Select(s => s.Trim()).Where(s => s != "").ToList();
                     }
+                    if (c is Image image && args != "")
+                        image.fillAmount = float.Parse(args, System.Globalization.CultureInfo.InvariantCulture);
                     if (c is Animator animator)
                         animator.events = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
                     go.Attach(c);
