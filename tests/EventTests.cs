@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,10 +11,7 @@ public class EventTests
 
     static void At(int row, int seed, params (string key, int value)[] saved)
     {
-        Begin("main", saved);
-        PlayerPrefs.SetInt("对话数", 1);
-        PlayerPrefs.SetInt("对话ID1", row);
-        Restart("main");
+        Begin("main", saved.Append(("对话数", 1)).Append(("对话ID1", row)).ToArray());
         UnityEngine.Random.InitState(seed);
     }
 
