@@ -86,8 +86,6 @@ namespace UnityEngine
             foreach (Transform r in roots.ToList())
                 Kill(r);
             roots.Clear();
-            coroutines.Clear();
-            invokes.Clear();
             next = null;
             pending = null;
             scene = sceneName;
