@@ -26,6 +26,8 @@ public class Ui : MonoBehaviour
     {
         Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
 
+        // The static list outlives a scene, so each load starts it again before read() adds the save.
+        clue = new List<int>() { 1 };
         read();
     }
     void Update()
@@ -548,7 +550,7 @@ public class Ui : MonoBehaviour
             clue.Add(int.Parse(GetDataByIdAndName(_cue, "获得线索")));
             string ss = PlayerPrefs.GetInt("线索", 0).ToString();
             PlayerPrefs.SetInt("线索数值" + ss, c_c);
-            PlayerPrefs.SetInt("线索", PlayerPrefs.GetInt("线索", 1) + 1);
+            PlayerPrefs.SetInt("线索", PlayerPrefs.GetInt("线索", 0) + 1);
         }
     }
     void cue_del()

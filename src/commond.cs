@@ -22,7 +22,6 @@ public class commond : MonoBehaviour {
     int _round = 1;
 
     void Start () {                                                                 // 游戏组件初始化
-        PlayerPrefs.SetInt("金币", 1111111);
     }
 
     public void hide_object(string _d) {                                                // 隐藏某个组件
@@ -282,6 +281,10 @@ public class commond : MonoBehaviour {
         // returns early above, so abilities such as healing or lifesteal never fire on the killing
         // turn.
         master_skill(m_spe);                                                                // 特殊技能執行
+        // 忍耐 and 吸血 can end the battle themselves, and then the monster takes no turn.
+        if (m_blood == 0 || PlayerPrefs.GetInt("血量", 0) == 0) {
+            return;
+        }
 
         int models = 0;
  
@@ -448,7 +451,7 @@ public class commond : MonoBehaviour {
                 co = "在重新开始游戏时，保留已升级天赋";
                 break;
         }
-        StartCoroutine(Change_bg(co));
+        StartCoroutine("Change_bg", co);
     }
 
     IEnumerator Change_bg (string _k) {

@@ -318,23 +318,29 @@ public class game : MonoBehaviour
     /// </summary>
     private void read()//阅读存储
     {
-        int dialog_num = PlayerPrefs.GetInt("对话数",0);//读取对话数
+        int dialog_num = PlayerPrefs.GetInt("章节对话数",0);//读取对话数
         int Id=0;
+        // Unlocks are not replayed, so the saved ones are taken back before new ones are added.
+        role_num = PlayerPrefs.GetInt("解锁", 0);
+        for (int i = 0; i < role_num; i++)
+        {
+            storage_cue2.Add(PlayerPrefs.GetInt("解锁数值" + i.ToString(), 1));
+        }
         if (dialog_num > 0)
         {
             for (int i = 0; i < dialog_num; i++)
             {
-                Id=PlayerPrefs.GetInt("对话ID"+i.ToString(),101);//读取对话ID运行对话Data
+                Id=PlayerPrefs.GetInt("章节对话ID"+i.ToString(),101);//读取对话ID运行对话Data
                 dialog(Id);
             }
             
-            // Only jump A is checked when resuming, so a saved line whose jump B differs resumes
-            // as if jump A had been taken.
-            button_i(int.Parse(GetDataByIdAndName(Id, "跳转对话A")));
+            // The jump is picked as produce picks it, from the clues that the replay recorded again.
+            string jump = storage_cue.Contains(int.Parse(GetDataByIdAndName(Id, "条件满足"))) ? "跳转对话A" : "跳转对话B";
+            button_i(int.Parse(GetDataByIdAndName(Id, jump)));
             switch (button)
             {
                 case 0:
-                    start_ID = int.Parse(GetDataByIdAndName(Id, "跳转对话A"));
+                    start_ID = int.Parse(GetDataByIdAndName(Id, jump));
                     break;
                 case 1:
                 case 2:
@@ -361,15 +367,16 @@ public class game : MonoBehaviour
     private void crue(int _cue)//储存线索
     {
         int cuenum = int.Parse(GetDataByIdAndName(_cue, "获得线索"));
-        // Each new clue is saved under "线索数值<n>", and "线索" holds the count.
+        // Each new clue is saved under "章节线索数值<n>", and "章节线索" holds the count, apart from the
+        // main story's keys.
         if (!storage_cue.Contains(cuenum))
         {
             storage_cue.Add(int.Parse(GetDataByIdAndName(_cue, "获得线索")));
             //each线索记忆
             string cuenum_ = cue_num.ToString();
-            PlayerPrefs.SetInt("线索数值" + cuenum_, cuenum);
+            PlayerPrefs.SetInt("章节线索数值" + cuenum_, cuenum);
             cue_num = cue_num + 1;
-            PlayerPrefs.SetInt("线索", cue_num);
+            PlayerPrefs.SetInt("章节线索", cue_num);
         }
     }
     private void role_crue(int r_cue)
@@ -382,15 +389,15 @@ public class game : MonoBehaviour
         }
     }
     /// <summary>
-    /// Keys are "对话ID0", "对话ID1" and so on, with "对话数" as the count. read replays them in this
-    /// order.
+    /// Keys are "章节对话ID0", "章节对话ID1" and so on, with "章节对话数" as the count. read replays them in
+    /// this order.
     /// </summary>
     private void storage(int _storage)//储存对话ID方便存储进度
     {
         string num = storage_num.ToString();
-        PlayerPrefs.SetInt("对话ID"+num,_storage);
+        PlayerPrefs.SetInt("章节对话ID"+num,_storage);
         storage_num=storage_num+1;
-        PlayerPrefs.SetInt("对话数",storage_num);
+        PlayerPrefs.SetInt("章节对话数",storage_num);
     }
     private void role_sorage(int r_id)
     {
@@ -404,21 +411,21 @@ public class game : MonoBehaviour
     /// </summary>
     private void cue_del()
     {
-        int dialog_num = PlayerPrefs.GetInt("线索", 0);
+        int dialog_num = PlayerPrefs.GetInt("章节线索", 0);
         for (int i = 0; i < dialog_num; i++)
         {
-            PlayerPrefs.DeleteKey("线索数值"+i.ToString());//删除对话记忆
+            PlayerPrefs.DeleteKey("章节线索数值"+i.ToString());//删除对话记忆
         }
-        PlayerPrefs.DeleteKey("线索");
+        PlayerPrefs.DeleteKey("章节线索");
     }
     private void talk_del()
     {
-        int dialog_num = PlayerPrefs.GetInt("对话数", 0);
+        int dialog_num = PlayerPrefs.GetInt("章节对话数", 0);
         for (int i = 0; i < dialog_num; i++)
         {
-            PlayerPrefs.DeleteKey("对话ID"+i.ToString());//删除对话记忆
+            PlayerPrefs.DeleteKey("章节对话ID"+i.ToString());//删除对话记忆
         }
-        PlayerPrefs.DeleteKey("对话数");
+        PlayerPrefs.DeleteKey("章节对话数");
     }
     private void toscence()
     {
@@ -451,7 +458,7 @@ public class game : MonoBehaviour
             i -= 0.02f;
         }
         
-        GameObject.Find("bg").transform.GetComponent<SpriteRenderer>().sprite = Resources.Load("Ui/back/" + GetDataByIdAndName(start_ID, "背景"), typeof(Sprite)) as Sprite;
+        GameObject.Find("bg").transform.GetComponent<SpriteRenderer>().sprite = Resources.Load("Ui/back/" + ground, typeof(Sprite)) as Sprite;
         i = 0.1f;
         while (i <= 1f)
         {

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -47,7 +49,7 @@ public class EventTests
     [Fact]
     public void Battle_attack_defend_and_special_then_a_win_pays_and_levels_up_and_a_loss_ends_the_game()
     {
-        At(115, 1, ("经验", 20), ("线索", 1), ("线索数值0", 106));
+        At(115, 1, ("经验", 20), ("金币", 50), ("线索", 1), ("线索数值0", 106));
         Tap();
         Assert.Equal(("小史莱姆", "1", "0"), (Shows("zhe/name"), Shows("nature/act"), Shows("nature/def")));
         Assert.False(Get<Button>("main/role/icon").interactable);
@@ -59,7 +61,7 @@ public class EventTests
         Assert.Equal(("1", 23), (Shows("enemy/blood/num"), Blood));
         Click(Boss + "fire/act");
         Assert.Null(GameObject.Find("main/story/order/master_nature"));
-        Assert.Equal(("2", "8/45", "26", "1111114"), (Text("main/role/level"), Text("main/role/power/num"), Text("main/role/blood/num"), Text("main/role/gold")));
+        Assert.Equal(("2", "8/45", "26", "53"), (Text("main/role/level"), Text("main/role/power/num"), Text("main/role/blood/num"), Text("main/role/gold")));
         Tap();
         Assert.Equal("路边有一个落满灰尘的宝箱。", Said);
 
@@ -95,13 +97,13 @@ public class EventTests
     [Fact]
     public void Shop_sells_for_8_gold_once_a_button_and_not_a_full_stat()
     {
-        At(117, 0);
+        At(117, 0, ("金币", 20));
         Tap();
         const string shop = "main/story/order/shop_c(Clone)/";
         Click(shop + "blood");
         Assert.Equal("血量充足  不需购买", Text("main/tip(Clone)"));
         Click(shop + "exp");
-        Assert.Equal(("10/25", "1111103"), (Text("main/role/power/num"), Text("main/role/gold")));
+        Assert.Equal(("10/25", "12"), (Text("main/role/power/num"), Text("main/role/gold")));
         Assert.Equal(shop + "exp is not interactable", Host.Click(shop + "exp"));
         int lines = Order.childCount;
         Tap();
@@ -114,13 +116,13 @@ public class EventTests
     [Fact]
     public void Character_panel_shows_talents_upgrades_to_10_shows_a_learnt_skill_and_closes()
     {
-        Begin("main", ("act", 9), ("线索", 1), ("线索数值0", 106));
+        Begin("main", ("act", 9), ("金币", 105), ("线索", 1), ("线索数值0", 106));
         Click("main/role/icon");
         const string panel = "main/common/shelter/role_nature(Clone)/";
         Assert.Equal(("1", "14", "100"), (Text(panel + "level"), Text(panel + "nature/act"), Text(panel + "nature/act/up/golg/Text")));
         Assert.Equal(panel + "skill/study/5 is not interactable", Host.Click(panel + "skill/study/5"));
         Click(panel + "nature/act/up");
-        Assert.Equal(("15", "1111011", 10), (Text(panel + "nature/act"), Text("main/role/gold"), PlayerPrefs.GetInt("act")));
+        Assert.Equal(("15", "5", 10), (Text(panel + "nature/act"), Text("main/role/gold"), PlayerPrefs.GetInt("act")));
         Assert.Equal(panel + "nature/act/up is not interactable", Host.Click(panel + "nature/act/up"));
         Assert.Null(GameObject.Find(panel + "nature/act/up/golg"));
         Click(panel + "skill/study/6");
@@ -173,9 +175,16 @@ public class EventTests
         UnityEngine.Random.InitState(1);
         Click(Boss + "fire/act");
         Assert.False(Get<Button>(Boss + "fire/act").interactable);
-        Monster(3);
+        Monster(3, ("金币", 5));
         Click(Boss + "fire/def");
-        Assert.Equal("1111110", Text("main/role/gold"));
+        Assert.Equal("4", Text("main/role/gold"));
+        TextWriter log = Console.Error, errors = new StringWriter();
+        Console.SetError(errors);
+        Monster(2, ("血量", 1));
+        Click(Boss + "fire/def");
+        Console.SetError(log);
+        Assert.Equal(("你被打败了！", 0), (Said, Blood));
+        Assert.DoesNotContain("Exception", errors.ToString());
         Monster(20, ("血量", 200));
         UnityEngine.Random.InitState(0);
         Click(Boss + "fire/def");
@@ -183,7 +192,9 @@ public class EventTests
         Monster(14, ("血量", 300));
         for (int round = 1; round < 6; round++) Click(Boss + "fire/def");
         Assert.Equal("30", Shows("enemy/blood/num"));
+        int blood = Blood;
         Click(Boss + "fire/def");
         Assert.Null(GameObject.Find("main/story/order/master_nature"));
+        Assert.Equal(blood, Blood);
     }
 }

@@ -116,7 +116,7 @@ public class MainStoryTests
     [Fact]
     public void Menu_buttons_show_a_tip_delete_the_save_and_change_scene()
     {
-        Begin("main");
+        Begin("main", ("线索", 1), ("线索数值0", 7));
         Tap();
         Click("main/menu/show_tip");
         Assert.Equal("进度已保存", Text("UI/commond/tip"));
@@ -127,6 +127,9 @@ public class MainStoryTests
         Assert.True(PlayerPrefs.HasKey("血量"));
         Click("main/menu/dele");
         Assert.False(PlayerPrefs.HasKey("血量"));
+        Get<Ui>("main").to("main");
+        Host.Run(1);
+        Assert.DoesNotContain(7, Ui.clue);
         Click("main/menu/to");
         Assert.Equal("game", Host.scene);
     }

@@ -44,6 +44,7 @@ namespace UnityEngine
         {
             internal MonoBehaviour owner;
             internal IEnumerator routine;
+            internal string name;
             internal double wake;
         }
 

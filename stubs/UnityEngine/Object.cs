@@ -4,6 +4,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -149,18 +150,22 @@ namespace UnityEngine
     {
         internal bool awoke, started;
 
-        public void StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine) => StartCoroutine(routine, null);
+
+        /// <summary>Started by the method's name, so that StopCoroutine(methodName) stops it.</summary>
+        public void StartCoroutine(string methodName, object value) =>
+            StartCoroutine((IEnumerator)GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(this, new[] { value }), methodName);
+
+        private void StartCoroutine(IEnumerator routine, string methodName)
         {
-            Host.Coroutine co = new Host.Coroutine { owner = this, routine = routine };
+            Host.Coroutine co = new Host.Coroutine { owner = this, routine = routine, name = methodName };
             if (Host.Step(co)) Host.coroutines.Add(co);
         }
 
         public void StopCoroutine(IEnumerator routine) => Host.coroutines.RemoveAll(c => c.routine == routine);
 
-        /// <summary>Stops the coroutines that were started by this name; the scripts start none that way.</summary>
-        public void StopCoroutine(string methodName)
-        {
-        }
+        /// <summary>Stops this behaviour's coroutines that were started by this name.</summary>
+        public void StopCoroutine(string methodName) => Host.coroutines.RemoveAll(c => c.owner == this && c.name == methodName);
 
         public void Invoke(string methodName, float time) => Host.invokes.Add((this, methodName, Host.now + time));
 
