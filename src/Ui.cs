@@ -391,8 +391,7 @@ public class Ui : MonoBehaviour
                 }
             }
         }
-        _s = new string(ch);
-        return _s;
+        return new string(ch);
     }
     void create_chuange(int _c)
     {

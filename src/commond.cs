@@ -260,12 +260,10 @@ public class commond : MonoBehaviour {
     }
 
     public void ani_over_role() {                                                       // 角色動畫播放完結后關閉動畫，計算并顯示數值
-        int num = 0;
-
         // Damage to the monster is attack minus monster defense, applied only when positive. For
         // example, attack 12 against defense 5 removes 7 blood, and attack 4 against defense 5
         // removes nothing.
-        num = role_act - m_def;
+        int num = role_act - m_def;
         if (num > 0) {
             m_blood -= num;
         }
@@ -286,7 +284,7 @@ public class commond : MonoBehaviour {
             return;
         }
 
-        int models = 0;
+        int damage;
  
         // The monster's charge grows by its agility each turn. At agility 25 it reaches 100 on the
         // fourth turn and then releases the strong attack.
@@ -300,16 +298,16 @@ public class commond : MonoBehaviour {
             new_frefab("main","master_skill2").transform.localPosition = GameObject.Find("main/role").transform.localPosition;
             // A full charge multiplies monster attack by its tier before defense is subtracted.
             // For example, attack 6, tier 3 and defense 4 deal 14 damage.
-            models = m_act * m_rar - role_def;
+            damage = m_act * m_rar - role_def;
         }
         else {
             new_frefab("main","master_skill1").transform.localPosition = GameObject.Find("main/role").transform.localPosition;
-            models = m_act - role_def;
+            damage = m_act - role_def;
         }
         // The player's blood is only lowered here. The check for zero and clamping to zero happen
         // in ani_over_master after the monster animation.
-        if (models > 0) {
-            PlayerPrefs.SetInt("血量", PlayerPrefs.GetInt("血量", 0) - models);
+        if (damage > 0) {
+            PlayerPrefs.SetInt("血量", PlayerPrefs.GetInt("血量", 0) - damage);
         }
 
     }
@@ -367,10 +365,9 @@ public class commond : MonoBehaviour {
     }
 
     void exp_count () {                                                                 // 角色经验货币技能发生改变，同时数据改变
-        int exp;
         // At most one level-up is applied per call. Leftover experience carries over, and blood is
         // refilled to the new maximum.
-        exp = PlayerPrefs.GetInt("经验", 0) - role.role_exp();
+        int exp = PlayerPrefs.GetInt("经验", 0) - role.role_exp();
         if (exp >= 0) {
             PlayerPrefs.SetInt("等级", PlayerPrefs.GetInt("等级", 1) + 1);
             PlayerPrefs.SetInt("经验", exp);
