@@ -219,7 +219,7 @@ public class Ui : MonoBehaviour
             blood_count();
         }
         GameObject.Find("main/role/power/num").GetComponent<Text>().text = PlayerPrefs.GetInt("经验", 0).ToString() + "/" + role.role_exp().ToString();
-        GameObject.Find("main/role/power").GetComponent<Image>().fillAmount = (float)PlayerPrefs.GetInt("经验", 0) / (float)role.role_exp();
+        GameObject.Find("main/role/power").GetComponent<Image>().fillAmount = (float)PlayerPrefs.GetInt("经验", 0) / role.role_exp();
     }
     public void blood_count()
     {
@@ -230,7 +230,7 @@ public class Ui : MonoBehaviour
             PlayerPrefs.SetInt("血量", role.role_blood());
         }
         GameObject.Find("main/role/blood/num").GetComponent<Text>().text = PlayerPrefs.GetInt("血量", 0).ToString();
-        GameObject.Find("main/role/blood").GetComponent<Image>().fillAmount = (float)PlayerPrefs.GetInt("血量", 0) / (float)role.role_blood();
+        GameObject.Find("main/role/blood").GetComponent<Image>().fillAmount = (float)PlayerPrefs.GetInt("血量", 0) / role.role_blood();
 
     }
     void read()
@@ -276,10 +276,10 @@ public class Ui : MonoBehaviour
     {
         dres_infor("main/role/level", PlayerPrefs.GetInt("等级", 1).ToString());
         dres_infor("main/role/power/num", PlayerPrefs.GetInt("经验", 0).ToString() + "/" + role.role_exp().ToString());
-        amount_image("main/role/power", (float)PlayerPrefs.GetInt("经验", 0) / (float)role.role_exp());
+        amount_image("main/role/power", (float)PlayerPrefs.GetInt("经验", 0) / role.role_exp());
 
         dres_infor("main/role/blood/num", PlayerPrefs.GetInt("血量", 0).ToString());
-        amount_image("main/role/blood", (float)PlayerPrefs.GetInt("血量", 0) / (float)role.role_blood());
+        amount_image("main/role/blood", (float)PlayerPrefs.GetInt("血量", 0) / role.role_blood());
 
         dres_infor("main/role/gold", PlayerPrefs.GetInt("金币", 0).ToString());
 
@@ -710,7 +710,7 @@ public class Ui : MonoBehaviour
         enemy master = new enemy();
         master.nature(n, l);
         boss.transform.Find("zhe/name").GetComponent<Text>().text = master.name;
-        boss.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load("Ui/role/" + _n, typeof(Sprite)) as Sprite; ;
+        boss.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load("Ui/role/" + _n, typeof(Sprite)) as Sprite;
         boss.transform.Find("zhe/say").GetComponent<Text>().text = master.Description;
 
         boss.transform.Find("nature/act").GetComponent<Text>().text = master._act.ToString();
@@ -822,7 +822,7 @@ public class Ui : MonoBehaviour
             GameObject.Find("scence").GetComponent<SpriteRenderer>().color = c_bg2;
             yield return new WaitForSeconds(0.02f);
         }
-        GameObject.Find("scence").transform.GetComponent<SpriteRenderer>().sprite = Resources.Load("Ui/scene/" + this._scence, typeof(Sprite)) as Sprite; ;
+        GameObject.Find("scence").transform.GetComponent<SpriteRenderer>().sprite = Resources.Load("Ui/scene/" + this._scence, typeof(Sprite)) as Sprite;
         for (a = 0.1f; a <= 1; a += 0.02f)
         {
             c_bg2.a = a;

@@ -71,12 +71,12 @@ public class commond : MonoBehaviour {
     public void show_m_b_p (string _w,int m,int r) {                                    // 怪物数值显示
         transform.Find(_w + "/num").GetComponent<Text>().text = m.ToString();
         // The fill ratio assumes r is not zero. It is the maximum blood or 100 for the charge.
-        transform.Find(_w).GetComponent<Image>().fillAmount = (float)m / (float)r;
+        transform.Find(_w).GetComponent<Image>().fillAmount = (float)m / r;
     }
 
     public void show_r_b_p (string _w, int m, int r) {                                  // 角色数值显示
         GameObject.Find(_w + "/num").GetComponent<Text>().text = m.ToString();
-        GameObject.Find(_w).GetComponent<Image>().fillAmount = (float)m / (float)r;
+        GameObject.Find(_w).GetComponent<Image>().fillAmount = (float)m / r;
     }
 
     void master_skill (string _s) {                                                     // 战斗回合 怪物特殊技能发动
@@ -163,14 +163,14 @@ public class commond : MonoBehaviour {
             case "不死":
                 // The monster refills to its full blood whenever it ends a turn below 20% of its
                 // maximum.
-                if ((float)m_blood / (float)m_re_b < 0.2f) {
+                if ((float)m_blood / m_re_b < 0.2f) {
                     m_blood = m_re_b;
                     show_m_b_p("enemy/blood", m_blood, m_re_b);
                 }
                 break;
 
             case "龙威":
-                if ((float)m_blood / (float)m_re_b < 0.5f) {
+                if ((float)m_blood / m_re_b < 0.5f) {
                     m_act *= 2;
                     m_def *= 2;
                     transform.Find("nature/act").GetComponent<Text>().text = m_act.ToString();
