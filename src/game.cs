@@ -283,15 +283,15 @@ public class game : MonoBehaviour
                 break;
         }
         //读取预制体并生成实例，配置父对象，调整坐标等方向，读取图片等
-        GameObject st4 = (GameObject)Instantiate(Resources.Load("Frefab/" + style));
-        st4.transform.SetParent(transform, false);
-        st4.transform.localScale = Vector3.one;
-        st4.transform.localPosition = Vector3.zero;
-        st4.transform.localRotation = Quaternion.identity;
+        GameObject bubble = (GameObject)Instantiate(Resources.Load("Frefab/" + style));
+        bubble.transform.SetParent(transform, false);
+        bubble.transform.localScale = Vector3.one;
+        bubble.transform.localPosition = Vector3.zero;
+        bubble.transform.localRotation = Quaternion.identity;
         //插入文本
-        st4.transform.Find("Text").GetComponent<Text>().text = GetDataByIdAndName(_dia, "文字内容");
-        st4.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load("Ui/role/" + GetDataByIdAndName(_dia, "角色头像"), typeof(Sprite)) as Sprite;
-        st4.transform.Find("Name").GetComponent<Text>().text = GetDataByIdAndName(_dia, "角色名字");
+        bubble.transform.Find("Text").GetComponent<Text>().text = GetDataByIdAndName(_dia, "文字内容");
+        bubble.transform.Find("icon").GetComponent<Image>().sprite = Resources.Load("Ui/role/" + GetDataByIdAndName(_dia, "角色头像"), typeof(Sprite)) as Sprite;
+        bubble.transform.Find("Name").GetComponent<Text>().text = GetDataByIdAndName(_dia, "角色名字");
     }
     /// <summary>
     /// 0 ends the chapter (4), 1 shows a choice (3), and any other ID continues with right-click
