@@ -12,7 +12,7 @@ public class game : MonoBehaviour
     /// clue or unlock of 1 is never saved.
     /// </summary>
     private List<int> storage_cue = new List<int> {1};//储存线索ID
-    private List<int> storage_cue2 = new List<int> {1};//储存线索ID
+    private List<int> storage_unlock = new List<int> {1};//储存解锁ID
 
     private int button;//链接剧情的按钮，通过对话ID中的按钮更改其数值
     //0为左右键切换，1为A对话，2为B对话，3为选择对话，当对话文本读取完上一次后为4返回，
@@ -324,7 +324,7 @@ public class game : MonoBehaviour
         role_num = PlayerPrefs.GetInt("解锁", 0);
         for (int i = 0; i < role_num; i++)
         {
-            storage_cue2.Add(PlayerPrefs.GetInt("解锁数值" + i.ToString(), 1));
+            storage_unlock.Add(PlayerPrefs.GetInt("解锁数值" + i.ToString(), 1));
         }
         if (dialog_num > 0)
         {
@@ -382,9 +382,9 @@ public class game : MonoBehaviour
     private void role_crue(int r_cue)
     {
         int cuenum = int.Parse(GetDataByIdAndName(r_cue, "解锁"));
-        if (!storage_cue2.Contains(cuenum))
+        if (!storage_unlock.Contains(cuenum))
         {
-            storage_cue2.Add(int.Parse(GetDataByIdAndName(r_cue, "解锁")));
+            storage_unlock.Add(int.Parse(GetDataByIdAndName(r_cue, "解锁")));
             role_sorage(int.Parse(GetDataByIdAndName(r_cue, "解锁")));
         }
     }
